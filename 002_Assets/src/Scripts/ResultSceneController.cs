@@ -70,7 +70,7 @@ public class ResultSceneController : MonoBehaviour {
 	
 	public void OnRetry(){
 		gameObject.SetActiveRecursively(false);
-		RootObject.SendMessage("GameStart");
+		RootObject.SendMessage("OnGameStart");
 	}
 
 	/// <summary>

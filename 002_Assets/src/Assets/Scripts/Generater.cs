@@ -75,7 +75,7 @@ public class Generater : MonoBehaviour {
 		for (int i = 0; i < childCount; i++) {
 			child = Henchmans.transform.GetChild(i);
 			henchman = child.GetComponent<Henchman>();
-			if (Henchman.STATUS_HENCHMAN_NORMAL == henchman.status) {
+			if (Henchman.HENCHMAN_STATUS.DEFAULT == henchman.status) {
 				child.gameObject.SendMessage("HenchmanStart");
 				break;
 			}

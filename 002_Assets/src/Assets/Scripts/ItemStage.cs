@@ -50,8 +50,11 @@ public class ItemStage : Item {
 			);
 			iTween.MoveTo(
 				this.gameObject,
-				this.StagePointIcon.transform.position,
-				this.MoveSpeedOnApply
+				iTween.Hash(
+					"position", this.StagePointIcon.transform.position,
+					"time", this.MoveSpeedOnApply,
+					"oncomplete", "MoveToCompleteHandler"
+				)
 			);
 			this.gameController.SendMessage("ApplyStagePoint");
 		}
