@@ -89,7 +89,7 @@ public static class Scene {
 		generater.stageSkyPref = asset(stage("Sky", null, "Back_skys", 200f, "sky"));
 
 		GameObject ground = make("Ground", play, 0f, -260f, 0f, 1600f, 120f);
-		ground.transform.localScale = new Vector3(1600f, 120f, 2000f);
+		ground.transform.localScale = new Vector3(1600f, 120f, 100f);
 		ground.AddComponent<Collider>();
 
 		GameObject playerObject = make("Player", play, -250f, -160f, 0f, 80f, 80f, "run1");
@@ -116,7 +116,7 @@ public static class Scene {
 
 		generater.Enemies = make("Enemies", play, 0f, 0f, 0f, 1f, 1f);
 		generater.ItemsObj = make("Items", play, 0f, 0f, 0f, 1f, 1f);
-		generater.BottomBasePanel = make("BottomBasePanel", play, 0f, -290f, -5f, 1f, 1f);
+		generater.BottomBasePanel = make("BottomBasePanel", play, 0f, -290f, -60f, 1f, 1f);
 		GameObject endLine = make("EndLine", play, -750f, 0f, 0f, 200f, 2000f);
 		endLine.transform.localScale = new Vector3(200f, 2000f, 2000f);
 		endLine.AddComponent<EndLine>().generater = play;
@@ -147,8 +147,8 @@ public static class Scene {
 		scene.Result = game.ResultObject = resultObject;
 		ResultSceneController result = resultObject.AddComponent<ResultSceneController>();
 		result.BackgroundSpriteObject = make("ResultBack", resultObject, 0f, 0f, 10f, 1136f, 640f, "kekka2_backimg");
-		result.ScoreSprites = numbers("Score", resultObject, 200f, 100f);
-		result.HiscoreSprites = numbers("Hiscore", resultObject, 200f, 0f);
+		result.ScoreSprites = numbers("ResultScore", resultObject, 200f, 100f);
+		result.HiscoreSprites = numbers("ResultHiscore", resultObject, 200f, 0f);
 		result.NewRecordMarkSprite = make("NewRecord", resultObject, 350f, 0f, 0f, 100f, 40f, "new_record");
 		result.ShogoSprite = make("Shogo", resultObject, 0f, -120f, 0f, 400f, 80f, "rank_7");
 		result.RootObject = root;

@@ -83,14 +83,14 @@ namespace UnityEngine {
 			Collider[] all = colliders().ToArray();
 			foreach(Collider body in all.Where(c => c.rigidbody != null)) {
 				Rigidbody rigidbody = body.rigidbody;
-				float bottom = body.min.y;
+				float center = body.transform.position.y;
 				rigidbody.velocity.y += gravity * deltaTime;
 				if((rigidbody.constraints & RigidbodyConstraints.FreezePositionX) != 0) {
 					rigidbody.velocity.x = 0f;
 				}
 				body.transform.position = body.transform.position + rigidbody.velocity * deltaTime;
 				foreach(Collider ground in all) {
-					if(ground != body && !ground.isTrigger && rigidbody.velocity.y <= 0f && overlap(body, ground) && ground.max.y - 0.01f <= bottom) {
+					if(ground != body && !ground.isTrigger && rigidbody.velocity.y <= 0f && overlap(body, ground) && ground.max.y <= center) {
 						body.transform.position = body.transform.position + new Vector3(0f, ground.max.y - body.min.y, 0f);
 						rigidbody.velocity.y = 0f;
 					}
