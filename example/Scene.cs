@@ -13,7 +13,6 @@ public static class Scene {
 		"hench_jump 60 70", "hench_spin 60 60", "enemy_manholl2 100 60", "cutin_still_iphon4 960 640", "boss_alpha1 150 150",
 		"boss_bravo1 150 150", "boss_charlie1 150 150", "boss_delta1 150 150" };
 	private static UIAtlas atlas;
-	private static Camera camera;
 
 	/// <summary>
 	/// Builds the scene on a screen of width x height pixels, loads it and runs its first frame.
@@ -33,7 +32,8 @@ public static class Scene {
 		root.AddComponent<AudioSource>();
 		scene.bgmPlay = clip("bgm_play");
 		scene.bgmTitle = clip("bgm_title");
-		camera = make("Camera", root, 0f, 0f, 0f, 1f, 1f).AddComponent<Camera>();
+		Camera camera = make("Camera", root, 0f, 0f, 0f, 1f, 1f).AddComponent<Camera>();
+		camera.gameObject.AddComponent<UICamera>();
 
 		GameObject top = make("Top", root, 0f, 0f, 0f, 1f, 1f);
 		scene.Top = top;
@@ -198,10 +198,6 @@ public static class Scene {
 		} else if(command == "tap") {
 			Input.mousePosition = words.Length == 3 ? new Vector3(number(words[1]), number(words[2]), 0f) : new Vector3(Screen.width / 2f, Screen.height / 2f, 0f);
 			Input.mouseButtonDown = true;
-			RaycastHit hit;
-			if(Physics.Raycast(camera.ScreenPointToRay(Input.mousePosition), out hit, 110f)) {
-				hit.transform.SendMessage("OnClick");
-			}
 			Engine.Frame(FrameTime);
 			Input.mouseButtonDown = false;
 		} else if(command == "back") {

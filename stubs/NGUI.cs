@@ -1,5 +1,6 @@
 // Replacement for NGUI (the UI library): sprites looked up in an atlas of blank placeholders, the sprite
-// animation that cycles an atlas's frames by name prefix, the slider, and the button that sends its message.
+// animation that cycles an atlas's frames by name prefix, the slider, the button that sends its message,
+// and the UI camera that sends OnClick to what is touched.
 // Only the members the scripts call, plus what the start needs to build a scene.
 using System.Collections.Generic;
 using UnityEngine;
@@ -57,5 +58,17 @@ public class UIButtonMessage : MonoBehaviour {
 
 	void OnClick() {
 		target.SendMessage(functionName);
+	}
+}
+
+/// <summary>
+/// A new touch sends OnClick to the object whose collider is under it.
+/// </summary>
+public class UICamera : MonoBehaviour {
+	void Update() {
+		RaycastHit hit;
+		if(Input.GetMouseButtonDown(0) && Physics.Raycast(GetComponent<Camera>().ScreenPointToRay(Input.mousePosition), out hit, float.PositiveInfinity)) {
+			hit.transform.SendMessage("OnClick");
+		}
 	}
 }

@@ -150,8 +150,7 @@ public class GameTests : IDisposable {
 		startWithoutEnemies();
 		find("Play").SendMessage("HenchmanGenerate");
 		run("wait 2.5");
-		GameObject henchman = find("Henchman1");
-		Assert.Equal(Henchman.HENCHMAN_STATUS.FOLLOWING, henchman.GetComponent<Henchman>().status);
+		Assert.Equal(Henchman.HENCHMAN_STATUS.FOLLOWING, find("Henchman1").GetComponent<Henchman>().status);
 		float ground = find("Player").transform.position.y;
 		said();
 		run("tap");
@@ -159,7 +158,7 @@ public class GameTests : IDisposable {
 		Assert.Contains("[sound] se_jump", said());
 		run("wait 0.05");
 		Assert.True(ground < find("Player").transform.position.y);
-		Assert.Equal("henchrun", sprite("Henchman1").Substring(0, 8));
+		Assert.StartsWith("henchrun", sprite("Henchman1"));
 		run("wait 0.1");
 		Assert.Equal("hench_jump", sprite("Henchman1"));
 		run("tap");
