@@ -83,12 +83,17 @@ public class GameTests : IDisposable {
 		find("Play").SendMessage("EnemyGenerate", index);
 	}
 
-	// runs into a score item (5 points), then into an enemy alone: the game ends
-	private static void scoreAndDie() {
-		startWithoutEnemies();
+	// a score item at the height of the running player
+	private static void scoreItem() {
 		ItemScore item = generater.itemScore.GetComponent<ItemScore>();
 		item.itemPosiTop = item.itemPosiCenter = item.itemPosiBottom;
 		find("Play").SendMessage("ItemScoreGenerate");
+	}
+
+	// runs into a score item (5 points), then into an enemy alone: the game ends
+	private static void scoreAndDie() {
+		startWithoutEnemies();
+		scoreItem();
 		run("wait 2");
 		enemy(0);
 		run("wait 3");
@@ -207,9 +212,7 @@ public class GameTests : IDisposable {
 	[Fact]
 	public void RunningIntoAScoreItemAddsTheStagesRateAndPopsThePoint() {
 		startWithoutEnemies();
-		ItemScore item = generater.itemScore.GetComponent<ItemScore>();
-		item.itemPosiTop = item.itemPosiCenter = item.itemPosiBottom;
-		find("Play").SendMessage("ItemScoreGenerate");
+		scoreItem();
 		said();
 		run("wait 1.6");
 		Assert.Equal("5", number("ScoreArea"));
