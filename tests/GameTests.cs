@@ -211,6 +211,7 @@ public class GameTests : IDisposable {
 
 	[Fact]
 	public void RunningIntoAScoreItemAddsTheStagesRateAndPopsThePoint() {
+		game.IntervalItem = 1000f;
 		startWithoutEnemies();
 		scoreItem();
 		said();
@@ -220,6 +221,17 @@ public class GameTests : IDisposable {
 		Assert.Equal("5", sprite("PointEffect"));
 		Assert.True(find("PointEffect").activeInHierarchy);
 		Assert.Equal(0, find("Items").transform.childCount);
+		// three points clear stage 1 and one each the next three: stage 5 keeps stage 4's rate
+		game.ClearPointsStage2 = game.ClearPointsStage3 = game.ClearPointsStage4 = 1;
+		game.EnemyIntervalSpeed2 = game.EnemyIntervalSpeed3 = game.EnemyIntervalSpeed4 = 1000f;
+		for(int point = 1; point <= 6; point++) {
+			find("Play").SendMessage("ApplyStagePoint");
+			run("wait 3.5");
+		}
+		int score = int.Parse(number("ScoreArea"));
+		scoreItem();
+		run("wait 1.6");
+		Assert.Equal(score + 50, int.Parse(number("ScoreArea")));
 	}
 
 	[Fact]

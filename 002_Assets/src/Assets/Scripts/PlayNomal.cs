@@ -273,6 +273,7 @@ public class PlayNomal : MonoBehaviour {
 			break;
 		default:
 			currentStageCrearPoints = ClearPointsStage4;
+			currentPointRate = PointRateStage4;
 			this.BounsPoint = StageBounsPoint4;
 			break;
 		}
