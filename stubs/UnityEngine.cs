@@ -43,10 +43,6 @@ namespace UnityEngine {
 			Engine.objects.Add(this);
 		}
 
-		public GameObject gameObject {
-			get { return this; }
-		}
-
 		public bool activeInHierarchy {
 			get { return activeSelf && !asset && !dead && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); }
 		}

@@ -14,7 +14,7 @@ public class BackgroundSprite : MonoBehaviour {
 		if(ScUtil.isIphone4()) {
 			UISprite sp = GetComponent<UISprite>();
 			sp.spriteName = iphone4SpriteName;
-			transform.localScale = new Vector3(960,640,0);
+			transform.localScale = new Vector3(ScUtil.iphone4Width,ScUtil.iphone4Height,0);
 		}
 	}
 }

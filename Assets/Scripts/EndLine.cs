@@ -8,17 +8,17 @@ public class EndLine : MonoBehaviour {
 	public GameObject generater;
 	
 	public void OnTriggerEnter(Collider collider) {
-		if(collider.transform.gameObject.tag.StartsWith("Enemy") || collider.transform.gameObject.tag.StartsWith("Item")) {
+		if(collider.gameObject.tag.StartsWith("Enemy") || collider.gameObject.tag.StartsWith("Item")) {
 			Destroy(collider.gameObject);
-		} else if (collider.transform.gameObject.tag.StartsWith("Henchman")) {
-			collider.transform.gameObject.SendMessage("HenchmanScreenOut");
+		} else if (collider.gameObject.tag.StartsWith("Henchman")) {
+			collider.gameObject.SendMessage("HenchmanScreenOut");
 		}
 	}
 	
 	void OnTriggerExit (Collider collider) {
-  		if(collider.transform.gameObject.tag.Equals("BackStage")) {
+  		if(collider.gameObject.tag.Equals("BackStage")) {
 			
-			generater.SendMessage("ReuseBackStage", collider.transform.parent.gameObject.transform.parent.gameObject);
+			generater.SendMessage("ReuseBackStage", collider.transform.parent.parent.gameObject);
 		}
 	}
 	
@@ -27,7 +27,7 @@ public class EndLine : MonoBehaviour {
 	/// </summary>
 	/// <param name="collision">Collision.</param>
 	public void OnCollisionEnter(Collision collision){
-		if(collision.transform.gameObject.tag.StartsWith("Enemy") || collision.transform.gameObject.tag.StartsWith("Item")  || collision.transform.gameObject.tag.StartsWith("Henchman")) {
+		if(collision.gameObject.tag.StartsWith("Enemy") || collision.gameObject.tag.StartsWith("Item")  || collision.gameObject.tag.StartsWith("Henchman")) {
 			Destroy(collision.gameObject);
 		}
 	}

@@ -33,7 +33,7 @@ public class Generater : MonoBehaviour {
     private float[] itemYposi;
 
 	public void Awake(){
-        stageWidth = stagePref.transform.FindChild("Back1").gameObject.transform.FindChild ("BackA").gameObject.transform.localScale.x * 2f;
+        stageWidth = stagePref.transform.FindChild("Back1").FindChild ("BackA").localScale.x * 2f;
 
         for(int i = 0 ; i < initCreateBackNum ; i++) {
             this.backStageGenerate(this.stagePref);

@@ -93,13 +93,13 @@ public class PlayNomal : MonoBehaviour {
 	public void ApplyStagePoint(){
 		stagePoint += 1;
 		if (0 < currentStageCrearPoints && currentStageCrearPoints <= stagePoint) {
-			CutInPanel.gameObject.SetActiveRecursively(true);
+			CutInPanel.SetActiveRecursively(true);
 			BroadcastMessage("OnStartCutIn");
 			CutInPanel.SendMessage("OnStageUp",currentStage);
 			this.stopGameLogic();
 		}
 
-		float rate = (float)stagePoint/(float)currentStageCrearPoints;
+		float rate = (float)stagePoint/currentStageCrearPoints;
 		stagePointProgress.sliderValue = rate;
 	}
 

@@ -133,7 +133,7 @@ public class SceneController : MonoBehaviour {
 		HowToLayer.SetActiveRecursively(false);
 		
 		Play.SetActiveRecursively(true);
-		Play.gameObject.BroadcastMessage("GameStart");
+		Play.BroadcastMessage("GameStart");
 
 	}
 	
@@ -156,7 +156,7 @@ public class SceneController : MonoBehaviour {
 		audioSource.clip = bgmTitle;
 		audioSource.Play();
 		
-		base.BroadcastMessage("GameOver");
+		BroadcastMessage("GameOver");
 		
 		Play.SetActiveRecursively(false);
 		HowToLayer.SetActiveRecursively(true);
