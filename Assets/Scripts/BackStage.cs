@@ -19,23 +19,23 @@ public class BackStage : MonoBehaviour {
 	}
 	
 	public void OnStageUp(int stage) {
-		string spriteNameA = null;
+		string spriteNamePrefix = null;
 		switch(stage) {
 		case 1:
-			spriteNameA = SpriteNamePrefixLv1;
+			spriteNamePrefix = SpriteNamePrefixLv1;
 			break;
 		case 2:
-			spriteNameA = SpriteNamePrefixLv2;
+			spriteNamePrefix = SpriteNamePrefixLv2;
 			break;
 		case 3:
-			spriteNameA = SpriteNamePrefixLv3;
+			spriteNamePrefix = SpriteNamePrefixLv3;
 			break;
 		case 4:
-			spriteNameA = SpriteNamePrefixLv4;
+			spriteNamePrefix = SpriteNamePrefixLv4;
 			break;
 		}
-		backASprite.spriteName = spriteNameA + 1;
-		backBSprite.spriteName = spriteNameA + 2;
+		backASprite.spriteName = spriteNamePrefix + 1;
+		backBSprite.spriteName = spriteNamePrefix + 2;
 
 	}
 	
